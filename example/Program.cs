@@ -78,9 +78,9 @@ public static class Program
 
     private static void wait(float seconds)
     {
-        for (float left = seconds; left > 0 && !Engine.QuitRequested; left -= 0.1f)
+        for (float left = seconds; left > 0 && !Engine.QuitRequested; left -= 0.125f)
         {
-            Engine.Frame(Math.Min(0.1f, left));
+            Engine.Frame(Math.Min(0.125f, left));
         }
     }
 

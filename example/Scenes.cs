@@ -176,7 +176,7 @@ public static class Scenes
         {
             Button number = Btn("Button" + i, list);
             number.onClick.AddListener(number.gameObject.AddComponent<ButtonManager>().loadNumber);
-            Picture(number.gameObject);
+            Picture(number.gameObject, "number");
             Label("Text", number.gameObject, i.ToString());
         }
         Btn("ListCloseButton", list, toefl.hideQuestionList);

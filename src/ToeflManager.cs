@@ -331,6 +331,7 @@ public class ToeflManager : MonoBehaviour
             questionNumber = i;
             checkCorrectness();
         }
+        score = (float)Math.Round(score, 2);
 
         GameObject.Find("ScorePanel").transform.localScale = new Vector3(1, 1, 1);
         GameObject.Find("ScoreText").GetComponent<Text>().text = Mathf.Floor(score) + "%";
