@@ -215,6 +215,7 @@ public class PurchaseManager : MonoBehaviour
                     file.WriteLine(playerAchArr[i]);
                 }
             }
+            RewardManager.getInstance().giveRichBadge(int.Parse(playerAch[1]));
 
             shopDialogue.text = "Another day another fortune~ Thanks for your purchase, pal!\nAnything else ya' need?";
             GameObject.Find("Managers").GetComponent<SoundManager>().playObtainSound();

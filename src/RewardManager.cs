@@ -151,7 +151,7 @@ public class RewardManager : MonoBehaviour
 
         int totalAvatar = 0;
         bool hasAvatar = true;
-        for(int i = 0; i < shopItems.Count; i += 2)
+        for(int i = 0; i < shopItems.Count; i += 3)
         {
             if (shopItems[i].Contains("Avatar"))
             {
