@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -107,9 +108,9 @@ public static class Program
     private static string colour(Color color) => color.r == 1 && color.g == 1 && color.b == 1 && color.a == 1 ? "" : " " + color;
 
     //active, and not shrunk to scale 0, with all their parents
-    private static System.Collections.Generic.IEnumerable<GameObject> shownObjects()
+    private static IEnumerable<GameObject> shownObjects()
     {
-        var stack = new System.Collections.Generic.Stack<GameObject>(Enumerable.Reverse(Engine.Roots));
+        var stack = new Stack<GameObject>(Enumerable.Reverse(Engine.Roots));
         while (stack.Count > 0)
         {
             GameObject gameObject = stack.Pop();

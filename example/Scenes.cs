@@ -17,393 +17,393 @@ public static class Scenes
         Console.WriteLine("== " + scene + " ==");
         switch (scene)
         {
-            case GlobalSettings.MAIN_MENU_SCENE: MainMenu(); break;
-            case GlobalSettings.DASHBOARD_SCENE: Dashboard(); break;
-            case GlobalSettings.TOEFL_SCENE: Toefl(); break;
-            case GlobalSettings.SHOP_SCENE: Shop(); break;
-            case GlobalSettings.INVENTORY_SCENE: Inventory(); break;
-            case GlobalSettings.PROGRESS_SCENE: Progress(); break;
-            case GlobalSettings.LESSONS_SCENE: Lessons(); break;
+            case GlobalSettings.MAIN_MENU_SCENE: mainMenu(); break;
+            case GlobalSettings.DASHBOARD_SCENE: dashboard(); break;
+            case GlobalSettings.TOEFL_SCENE: toefl(); break;
+            case GlobalSettings.SHOP_SCENE: shop(); break;
+            case GlobalSettings.INVENTORY_SCENE: inventory(); break;
+            case GlobalSettings.PROGRESS_SCENE: progress(); break;
+            case GlobalSettings.LESSONS_SCENE: lessons(); break;
             default: Console.WriteLine("no scene " + scene); break;
         }
     }
 
-    private static void MainMenu()
+    private static void mainMenu()
     {
-        GameObject managers = Managers();
+        GameObject managers = addManagers();
         SaveManager save = managers.AddComponent<SaveManager>();
         MainMenuManager menu = managers.AddComponent<MainMenuManager>();
         PopUpManager popUp = managers.AddComponent<PopUpManager>();
 
-        GameObject main = Obj("MainPanel");
-        Label("Title", main, "TOEFL Battle");
-        Btn("NewGameButton", main, menu.newGame);
-        Btn("LoadGameButton", main, menu.loadGame);
-        Btn("CreditsButton", main, menu.showCredits);
-        Btn("ExitButton", main, menu.confirmExit);
+        GameObject main = obj("MainPanel");
+        label("Title", main, "TOEFL Battle");
+        addButton("NewGameButton", main, menu.newGame);
+        addButton("LoadGameButton", main, menu.loadGame);
+        addButton("CreditsButton", main, menu.showCredits);
+        addButton("ExitButton", main, menu.confirmExit);
 
-        GameObject newPanel = Obj("NewPanel");
-        Fields(newPanel, GlobalSettings.NIM_FIELD, GlobalSettings.NAME_FIELD, GlobalSettings.PASSWORD_FIELD, GlobalSettings.REPEAT_PASS_FIELD);
-        Btn("CreateButton", newPanel, save.createSave);
-        Btn("NewBackButton", newPanel, menu.backToMenu);
+        GameObject newPanel = obj("NewPanel");
+        fields(newPanel, GlobalSettings.NIM_FIELD, GlobalSettings.NAME_FIELD, GlobalSettings.PASSWORD_FIELD, GlobalSettings.REPEAT_PASS_FIELD);
+        addButton("CreateButton", newPanel, save.createSave);
+        addButton("NewBackButton", newPanel, menu.backToMenu);
 
-        GameObject characters = Obj("CharacterPanel");
+        GameObject characters = obj("CharacterPanel");
         for (int i = 0; i < avatars.Length; i++)
         {
-            Button character = Btn(avatars[i] + "Button", characters);
+            Button character = addButton(avatars[i] + "Button", characters);
             character.onClick.AddListener(character.gameObject.AddComponent<ButtonSelector>().selectProfile);
-            Picture("Picture", character.gameObject, avatars[i]);
-            Label("Number", character.gameObject, i.ToString());
+            picture("Picture", character.gameObject, avatars[i]);
+            label("Number", character.gameObject, i.ToString());
         }
-        Btn("ConfirmButton", characters, save.addPlayerData);
-        Btn("CharacterBackButton", characters, menu.backToMenu);
+        addButton("ConfirmButton", characters, save.addPlayerData);
+        addButton("CharacterBackButton", characters, menu.backToMenu);
 
-        GameObject load = Obj("LoadPanel");
-        Fields(load, GlobalSettings.NIM_FIELD + 2, GlobalSettings.PASSWORD_FIELD + 2);
-        Btn("LoadButton", load, save.loadSave);
-        Btn("LoadBackButton", load, menu.backToMenu);
+        GameObject load = obj("LoadPanel");
+        fields(load, GlobalSettings.NIM_FIELD + 2, GlobalSettings.PASSWORD_FIELD + 2);
+        addButton("LoadButton", load, save.loadSave);
+        addButton("LoadBackButton", load, menu.backToMenu);
 
-        GameObject credits = Obj("CreditsPanel");
-        Label("CreditsText", credits, "Made by the TOEFL Battle team");
-        Btn("CreditsBackButton", credits, menu.backToMenu);
+        GameObject credits = obj("CreditsPanel");
+        label("CreditsText", credits, "Made by the TOEFL Battle team");
+        addButton("CreditsBackButton", credits, menu.backToMenu);
 
-        GameObject confirmation = PopUp(popUp, false);
-        Btn("YesButton", confirmation, menu.closeGame);
+        GameObject confirmation = addPopUp(popUp, false);
+        addButton("YesButton", confirmation, menu.closeGame);
     }
 
-    private static void Dashboard()
+    private static void dashboard()
     {
-        GameObject managers = Managers();
+        GameObject managers = addManagers();
         DashboardManager dashboard = managers.AddComponent<DashboardManager>();
         managers.AddComponent<LevelManager>();
-        RewardManager reward = Reward(managers);
+        RewardManager reward = addReward(managers);
         PopQuiz quiz = managers.AddComponent<PopQuiz>();
         PopUpManager popUp = managers.AddComponent<PopUpManager>();
 
-        GameObject button = Obj("CustomizationButton", null, false);
-        Picture(button);
+        GameObject button = obj("CustomizationButton", null, false);
+        picture(button);
         button.AddComponent<Button>().onClick.AddListener(button.AddComponent<ButtonSelector>().selectCustomization);
         dashboard.button = button;
-        dashboard.avatarSprite = Arts(avatars, " avatar");
-        dashboard.badgeSprite = Arts(badges, " badge");
+        dashboard.avatarSprite = arts(avatars, " avatar");
+        dashboard.badgeSprite = arts(badges, " badge");
 
-        GameObject profile = Obj("Profile");
-        Labels(profile, "PlayerNim", "PlayerName", "PlayerLevel", "WelcomeText");
-        Picture("Avatar", profile);
-        Picture("Badge", profile);
-        Bar("ExpBar", profile);
-        Label("ExpText", profile);
+        GameObject profile = obj("Profile");
+        labels(profile, "PlayerNim", "PlayerName", "PlayerLevel", "WelcomeText");
+        picture("Avatar", profile);
+        picture("Badge", profile);
+        addBar("ExpBar", profile);
+        label("ExpText", profile);
 
-        GameObject menu = Obj("Menu");
-        Btn("LessonsButton", menu, dashboard.loadLessons);
-        Btn("ProgressButton", menu, dashboard.loadProgress);
-        Btn("BattleButton", menu, dashboard.loadToefl);
-        Btn("ShopButton", menu, dashboard.loadShop);
-        Btn("InventoryButton", menu, dashboard.loadInventory);
-        Btn("TutorialButton", menu, dashboard.showBasicsTutorial);
-        Btn("EditProfileButton", menu, dashboard.showEditPanel);
-        Btn("AccountButton", menu, dashboard.showAccountPanel);
+        GameObject menu = obj("Menu");
+        addButton("LessonsButton", menu, dashboard.loadLessons);
+        addButton("ProgressButton", menu, dashboard.loadProgress);
+        addButton("BattleButton", menu, dashboard.loadToefl);
+        addButton("ShopButton", menu, dashboard.loadShop);
+        addButton("InventoryButton", menu, dashboard.loadInventory);
+        addButton("TutorialButton", menu, dashboard.showBasicsTutorial);
+        addButton("EditProfileButton", menu, dashboard.showEditPanel);
+        addButton("AccountButton", menu, dashboard.showAccountPanel);
 
-        GameObject account = Obj("AccountPanel");
-        Fields(account, GlobalSettings.OLD_PASSWORD_FIELD, GlobalSettings.NEW_PASSWORD_FIELD, GlobalSettings.REPEAT_PASS_FIELD);
-        Btn("ChangePasswordButton", account, dashboard.changePassword);
-        Fields(account, GlobalSettings.PASSWORD_FIELD);
-        Btn("DeleteButton", account, dashboard.confirmDeletion);
-        Btn("LogOutButton", account, dashboard.confirmLogOut);
-        Btn("AccountCloseButton", account, dashboard.closePanels);
+        GameObject account = obj("AccountPanel");
+        fields(account, GlobalSettings.OLD_PASSWORD_FIELD, GlobalSettings.NEW_PASSWORD_FIELD, GlobalSettings.REPEAT_PASS_FIELD);
+        addButton("ChangePasswordButton", account, dashboard.changePassword);
+        fields(account, GlobalSettings.PASSWORD_FIELD);
+        addButton("DeleteButton", account, dashboard.confirmDeletion);
+        addButton("LogOutButton", account, dashboard.confirmLogOut);
+        addButton("AccountCloseButton", account, dashboard.closePanels);
 
-        GameObject edit = Obj("EditPanel");
-        Fields(edit, GlobalSettings.NAME_FIELD);
-        Obj("BadgePosition", Obj("BadgeContent", edit));
-        Obj("AvatarPosition", Obj("AvatarContent", edit));
-        Btn("SaveButton", edit, dashboard.saveEdits);
-        Btn("EditCloseButton", edit, dashboard.closePanels);
+        GameObject edit = obj("EditPanel");
+        fields(edit, GlobalSettings.NAME_FIELD);
+        obj("BadgePosition", obj("BadgeContent", edit));
+        obj("AvatarPosition", obj("AvatarContent", edit));
+        addButton("SaveButton", edit, dashboard.saveEdits);
+        addButton("EditCloseButton", edit, dashboard.closePanels);
 
-        GameObject tutorial = Obj("BasicsTutorial");
-        Label("TutorialText", tutorial, "Learn in Lessons, fight in Battle, spend coins in the Shop and use items from the Inventory.");
-        Btn("TutorialCloseButton", tutorial, dashboard.closePanels);
+        GameObject tutorial = obj("BasicsTutorial");
+        label("TutorialText", tutorial, "Learn in Lessons, fight in Battle, spend coins in the Shop and use items from the Inventory.");
+        addButton("TutorialCloseButton", tutorial, dashboard.closePanels);
 
-        GameObject quizPanel = Obj("PopQuizPanel");
-        Label(GlobalSettings.QUESTION_TEXT, quizPanel);
+        GameObject quizPanel = obj("PopQuizPanel");
+        label(GlobalSettings.QUESTION_TEXT, quizPanel);
         foreach (string answer in new[] { "AButton", "BButton", "CButton", "DButton" })
         {
-            Button choice = Btn(answer, quizPanel);
+            Button choice = addButton(answer, quizPanel);
             choice.onClick.AddListener(choice.gameObject.AddComponent<ButtonSelector>().selectAnswer);
-            Label("Text", choice.gameObject);
+            label("Text", choice.gameObject);
         }
-        Btn("SubmitButton", quizPanel, quiz.submitAnswer);
+        addButton("SubmitButton", quizPanel, quiz.submitAnswer);
 
-        GameObject confirmation = PopUp(popUp, true);
-        Btn("YesButtonExit", confirmation, dashboard.loadMainMenu);
-        Btn("YesButtonDelete", confirmation, dashboard.deleteSaveData);
-        BadgePopUp(reward);
+        GameObject confirmation = addPopUp(popUp, true);
+        addButton("YesButtonExit", confirmation, dashboard.loadMainMenu);
+        addButton("YesButtonDelete", confirmation, dashboard.deleteSaveData);
+        addBadgePopUp(reward);
     }
 
-    private static void Toefl()
+    private static void toefl()
     {
-        GameObject managers = Managers();
+        GameObject managers = addManagers();
         LevelManager level = managers.AddComponent<LevelManager>();
-        RewardManager reward = Reward(managers);
+        RewardManager reward = addReward(managers);
         PopUpManager popUp = managers.AddComponent<PopUpManager>();
         PreTestManager preTest = managers.AddComponent<PreTestManager>();
-        preTest.tutorialSprite = Arts(new[] { "1", "2", "3" }, " battle tutorial");
-        GameObject battle = Obj("Battle");
-        Label("Timer", battle).gameObject.AddComponent<Timer>();
+        preTest.tutorialSprite = arts(new[] { "1", "2", "3" }, " battle tutorial");
+        GameObject battle = obj("Battle");
+        label("Timer", battle).gameObject.AddComponent<Timer>();
         ToeflManager toefl = managers.AddComponent<ToeflManager>();
-        toefl.listeningQuestions = Obj("ListeningAudio").AddComponent<AudioSource>();
+        toefl.listeningQuestions = obj("ListeningAudio").AddComponent<AudioSource>();
 
-        Fighter<Player>("Player", battle, avatars.Select(a => a + " animation").ToArray());
-        Fighter<Enemy>("Enemy", battle, "listening enemy animation", "structure enemy animation", "reading enemy animation");
-        Bar("PlayerHP", battle);
-        Bar("EnemyHP", battle);
-        Label(GlobalSettings.QUESTION_TEXT, battle);
+        addFighter<Player>("Player", battle, avatars.Select(a => a + " animation").ToArray());
+        addFighter<Enemy>("Enemy", battle, "listening enemy animation", "structure enemy animation", "reading enemy animation");
+        addBar("PlayerHP", battle);
+        addBar("EnemyHP", battle);
+        label(GlobalSettings.QUESTION_TEXT, battle);
         foreach (string answer in new[] { "AButton", "BButton", "CButton", "DButton" })
         {
-            Button choice = Btn(answer, battle);
+            Button choice = addButton(answer, battle);
             choice.onClick.AddListener(choice.gameObject.AddComponent<ButtonManager>().checkOption);
-            Label("Text", choice.gameObject);
+            label("Text", choice.gameObject);
         }
-        Btn("AttackButton", battle, toefl.checkCorrectness).gameObject.AddComponent<ButtonManager>();
-        Btn("PreviousButton", battle, toefl.previousQuestion);
-        Btn("NextButton", battle, toefl.nextQuestion);
-        Btn("QuestionListButton", battle, toefl.showQuestionList);
-        Btn("SubmitButton", battle, toefl.confirmSubmit);
-        Btn("ExitButton", battle, toefl.confirmExit);
-        Btn("PlayButton", Obj("ListeningSection", battle), toefl.playAudio);
+        addButton("AttackButton", battle, toefl.checkCorrectness).gameObject.AddComponent<ButtonManager>();
+        addButton("PreviousButton", battle, toefl.previousQuestion);
+        addButton("NextButton", battle, toefl.nextQuestion);
+        addButton("QuestionListButton", battle, toefl.showQuestionList);
+        addButton("SubmitButton", battle, toefl.confirmSubmit);
+        addButton("ExitButton", battle, toefl.confirmExit);
+        addButton("PlayButton", obj("ListeningSection", battle), toefl.playAudio);
 
-        GameObject list = Obj("QuestionList");
+        GameObject list = obj("QuestionList");
         for (int i = 1; i <= GlobalSettings.NUMBER_LIMIT; i++)
         {
-            Button number = Btn("Button" + i, list);
+            Button number = addButton("Button" + i, list);
             number.onClick.AddListener(number.gameObject.AddComponent<ButtonManager>().loadNumber);
-            Picture(number.gameObject, "number");
-            Label("Text", number.gameObject, i.ToString());
+            picture(number.gameObject, "number");
+            label("Text", number.gameObject, i.ToString());
         }
-        Btn("ListCloseButton", list, toefl.hideQuestionList);
+        addButton("ListCloseButton", list, toefl.hideQuestionList);
 
-        GameObject levels = Obj("LevelsPanel");
+        GameObject levels = obj("LevelsPanel");
         foreach (string mode in new[] { "Warm Up", "Listening", "Structure", "Reading" })
         {
-            Button modeButton = Btn(mode, levels);
+            Button modeButton = addButton(mode, levels);
             modeButton.onClick.AddListener(modeButton.gameObject.AddComponent<ButtonSelector>().selectMode);
             modeButton.onClick.AddListener(preTest.closePanels);
             modeButton.onClick.AddListener(toefl.initializeBattle);
         }
-        Btn("BattleTutorialButton", levels, preTest.showBattleTutorial);
-        Btn("LevelsBackButton", levels, toefl.backToDashboard);
+        addButton("BattleTutorialButton", levels, preTest.showBattleTutorial);
+        addButton("LevelsBackButton", levels, toefl.backToDashboard);
 
-        GameObject tutorial = Obj("BattleTutorial");
-        Picture("TutorialImage", tutorial);
-        Btn("PreviousTutorialButton", tutorial, preTest.previousTutorial);
-        Btn("NextTutorialButton", tutorial, preTest.nextTutorial);
-        Btn("TutorialCloseButton", tutorial, preTest.closePanels, preTest.showBattleLevels);
+        GameObject tutorial = obj("BattleTutorial");
+        picture("TutorialImage", tutorial);
+        addButton("PreviousTutorialButton", tutorial, preTest.previousTutorial);
+        addButton("NextTutorialButton", tutorial, preTest.nextTutorial);
+        addButton("TutorialCloseButton", tutorial, preTest.closePanels, preTest.showBattleLevels);
 
-        GameObject score = Obj("ScorePanel");
-        Labels(score, "ScoreText", "CoinText", "ExpText");
-        Picture("WinImage", score, "win");
-        Picture("LoseImage", score, "lose");
-        Btn("RetryButton", score, toefl.retry);
-        Btn("ShowAnswersButton", score, toefl.showAnswers);
-        Btn("ScoreBackButton", score, toefl.backToDashboard);
+        GameObject score = obj("ScorePanel");
+        labels(score, "ScoreText", "CoinText", "ExpText");
+        picture("WinImage", score, "win");
+        picture("LoseImage", score, "lose");
+        addButton("RetryButton", score, toefl.retry);
+        addButton("ShowAnswersButton", score, toefl.showAnswers);
+        addButton("ScoreBackButton", score, toefl.backToDashboard);
 
-        GameObject confirmation = PopUp(popUp, false);
-        Btn("YesCloseButton", confirmation, toefl.backToDashboard);
-        Btn("YesSubmitButton", confirmation, popUp.hidePopUp, toefl.submit);
+        GameObject confirmation = addPopUp(popUp, false);
+        addButton("YesCloseButton", confirmation, toefl.backToDashboard);
+        addButton("YesSubmitButton", confirmation, popUp.hidePopUp, toefl.submit);
 
-        GameObject levelUp = Obj("LevelPopUp");
-        Labels(levelUp, "LevelText", "LevelUpText");
-        Btn("LevelOKButton", levelUp, level.hideLevelPopUp);
-        BadgePopUp(reward);
+        GameObject levelUp = obj("LevelPopUp");
+        labels(levelUp, "LevelText", "LevelUpText");
+        addButton("LevelOKButton", levelUp, level.hideLevelPopUp);
+        addBadgePopUp(reward);
     }
 
-    private static void Shop()
+    private static void shop()
     {
-        GameObject managers = Managers();
-        RewardManager reward = Reward(managers);
+        GameObject managers = addManagers();
+        RewardManager reward = addReward(managers);
         ShopManager shop = managers.AddComponent<ShopManager>();
         PurchaseManager purchase = managers.AddComponent<PurchaseManager>();
 
-        GameObject saleButton = Obj("SaleButton", null, false);
+        GameObject saleButton = obj("SaleButton", null, false);
         saleButton.AddComponent<Button>();
-        Picture(saleButton);
+        picture(saleButton);
         saleButton.AddComponent<PurchaseManager>();
-        Labels(saleButton, "PriceText", "NameText");
-        Picture("SaleImage", saleButton);
+        labels(saleButton, "PriceText", "NameText");
+        picture("SaleImage", saleButton);
         shop.saleButton = saleButton;
-        shop.avatarSprite = Arts(avatars, " avatar");
-        shop.itemSprite = Arts(items, "");
+        shop.avatarSprite = arts(avatars, " avatar");
+        shop.itemSprite = arts(items, "");
 
-        GameObject shopkeeper = Obj("Shopkeeper");
-        Picture("happy", shopkeeper, "happy shopkeeper");
-        Picture("angry", shopkeeper, "angry shopkeeper");
-        Label("ShopDialogue", shopkeeper);
-        Label("PlayerMoney", shopkeeper);
-        Label("tempPrice", shopkeeper, "0").transform.localScale = new Vector3(0, 0, 0);
+        GameObject shopkeeper = obj("Shopkeeper");
+        picture("happy", shopkeeper, "happy shopkeeper");
+        picture("angry", shopkeeper, "angry shopkeeper");
+        label("ShopDialogue", shopkeeper);
+        label("PlayerMoney", shopkeeper);
+        label("tempPrice", shopkeeper, "0").transform.localScale = new Vector3(0, 0, 0);
 
-        GameObject tabs = Obj("Tabs");
-        Btn("AvatarTabButton", tabs, shop.showAvatarTab);
-        Btn("ItemTabButton", tabs, shop.showItemTab);
-        GameObject content = Obj("Content");
-        Obj("AvatarContent", content);
-        Obj("ItemContent", content);
-        shop.buttonPosition = Obj("ButtonPosition", content);
+        GameObject tabs = obj("Tabs");
+        addButton("AvatarTabButton", tabs, shop.showAvatarTab);
+        addButton("ItemTabButton", tabs, shop.showItemTab);
+        GameObject content = obj("Content");
+        obj("AvatarContent", content);
+        obj("ItemContent", content);
+        shop.buttonPosition = obj("ButtonPosition", content);
 
-        GameObject amount = Obj("AmountPanel");
-        Btn("MinusButton", amount, purchase.decrease, purchase.changePrice);
-        Label("AmountText", amount, "1");
-        Btn("PlusButton", amount, purchase.increase, purchase.changePrice);
+        GameObject amount = obj("AmountPanel");
+        addButton("MinusButton", amount, purchase.decrease, purchase.changePrice);
+        label("AmountText", amount, "1");
+        addButton("PlusButton", amount, purchase.increase, purchase.changePrice);
 
-        GameObject confirmation = Obj("ConfirmationPanel");
-        Btn("BuyButton", confirmation, purchase.purchaseItem);
-        Btn("CancelButton", confirmation, purchase.cancelPurchase);
+        GameObject confirmation = obj("ConfirmationPanel");
+        addButton("BuyButton", confirmation, purchase.purchaseItem);
+        addButton("CancelButton", confirmation, purchase.cancelPurchase);
 
-        BadgePopUp(reward);
-        Btn("BackButton", Obj("Back"), shop.backToDashboard);
+        addBadgePopUp(reward);
+        addButton("BackButton", obj("Back"), shop.backToDashboard);
     }
 
-    private static void Inventory()
+    private static void inventory()
     {
-        GameObject managers = Managers();
-        RewardManager reward = Reward(managers);
+        GameObject managers = addManagers();
+        RewardManager reward = addReward(managers);
         PopUpManager popUp = managers.AddComponent<PopUpManager>();
         InventoryManager inventory = managers.AddComponent<InventoryManager>();
-        inventory.itemButton = InventoryButton("Item", true);
-        inventory.avatarButton = InventoryButton("Avatar", false);
-        inventory.itemSprite = Arts(items, "");
-        inventory.avatarSprite = Arts(avatars, " avatar");
+        inventory.itemButton = inventoryButton("Item", true);
+        inventory.avatarButton = inventoryButton("Avatar", false);
+        inventory.itemSprite = arts(items, "");
+        inventory.avatarSprite = arts(avatars, " avatar");
 
-        GameObject details = Obj("Details");
-        Labels(details, "NameText", "DescriptionText");
-        Picture("DetailImage", details);
-        Btn("UseButton", details, inventory.useItem);
-        Obj("ItemPosition", Obj("InventoryContent"));
+        GameObject details = obj("Details");
+        labels(details, "NameText", "DescriptionText");
+        picture("DetailImage", details);
+        addButton("UseButton", details, inventory.useItem);
+        obj("ItemPosition", obj("InventoryContent"));
 
-        PopUp(popUp, false);
-        BadgePopUp(reward);
-        Btn("BackButton", Obj("Back"), inventory.backToDashboard);
+        addPopUp(popUp, false);
+        addBadgePopUp(reward);
+        addButton("BackButton", obj("Back"), inventory.backToDashboard);
     }
 
-    private static void Progress()
+    private static void progress()
     {
-        ProgressManager progress = Obj("Managers").AddComponent<ProgressManager>();
-        progress.badgeImage = Arts(badges, " badge");
+        ProgressManager progress = obj("Managers").AddComponent<ProgressManager>();
+        progress.badgeImage = arts(badges, " badge");
 
-        GameObject achievement = Obj("AchievementButton", null, false);
+        GameObject achievement = obj("AchievementButton", null, false);
         achievement.AddComponent<Button>();
         achievement.AddComponent<BadgeViewer>();
-        Picture("BadgeImage", achievement);
-        Label("BadgeName", achievement);
-        Label("Obtained", achievement, "Obtained");
+        picture("BadgeImage", achievement);
+        label("BadgeName", achievement);
+        label("Obtained", achievement, "Obtained");
         progress.achievementButton = achievement;
 
-        GameObject summary = Obj("Summary");
-        Labels(summary, "AchievementPercent", "AchievementProgress");
-        Bar("AchievementBar", summary);
-        Label("HighScoreText", summary);
-        Btn("AchievementsButton", summary, progress.showAchievements);
-        Btn("StatisticsButton", summary, progress.showStatistics);
+        GameObject summary = obj("Summary");
+        labels(summary, "AchievementPercent", "AchievementProgress");
+        addBar("AchievementBar", summary);
+        label("HighScoreText", summary);
+        addButton("AchievementsButton", summary, progress.showAchievements);
+        addButton("StatisticsButton", summary, progress.showStatistics);
 
-        progress.achievementPosition = Obj("AchievementPosition", Obj("AchievementContent", Obj("AchievementPanel")));
+        progress.achievementPosition = obj("AchievementPosition", obj("AchievementContent", obj("AchievementPanel")));
 
-        GameObject details = Obj("BadgeDetails");
-        Labels(details, "BadgeTitle", "DetailsText");
-        Picture("DetailImage", details);
-        Btn("DetailsCloseButton", details, progress.hideDetails);
+        GameObject details = obj("BadgeDetails");
+        labels(details, "BadgeTitle", "DetailsText");
+        picture("DetailImage", details);
+        addButton("DetailsCloseButton", details, progress.hideDetails);
 
-        GameObject statistics = Obj("StatisticsPanel");
-        Label("AllDataText", Obj("Content", statistics));
-        Label("StatisticsLabels", statistics, "Best score\nWorst score\n\nFastest time\nSlowest time\n\nAverage score\nAverage time");
-        Label("StatisticsText", statistics);
+        GameObject statistics = obj("StatisticsPanel");
+        label("AllDataText", obj("Content", statistics));
+        label("StatisticsLabels", statistics, "Best score\nWorst score\n\nFastest time\nSlowest time\n\nAverage score\nAverage time");
+        label("StatisticsText", statistics);
 
-        Btn("CloseButton", Obj("Close"), progress.closePanels);
-        Btn("BackButton", Obj("Back"), progress.backToDashboard);
+        addButton("CloseButton", obj("Close"), progress.closePanels);
+        addButton("BackButton", obj("Back"), progress.backToDashboard);
     }
 
-    private static void Lessons()
+    private static void lessons()
     {
-        LessonsManager lessons = Obj("LessonsManager").AddComponent<LessonsManager>();
-        GameObject lessonButton = Obj("LessonButton", null, false);
+        LessonsManager lessons = obj("LessonsManager").AddComponent<LessonsManager>();
+        GameObject lessonButton = obj("LessonButton", null, false);
         lessonButton.AddComponent<Button>().onClick.AddListener(lessonButton.AddComponent<LessonLoader>().showLesson);
-        Label("Text", lessonButton);
+        label("Text", lessonButton);
         lessons.lessonButton = lessonButton;
-        lessons.buttonPosition = Obj("ButtonPosition", Obj("Content"));
-        Obj("LessonPanel").AddComponent<RawImage>();
-        Btn("BackButton", Obj("Back"), lessons.backToDahsboard);
+        lessons.buttonPosition = obj("ButtonPosition", obj("Content"));
+        obj("LessonPanel").AddComponent<RawImage>();
+        addButton("BackButton", obj("Back"), lessons.backToDahsboard);
     }
 
     //"Managers" with the sound manager first: its audio source and its clips
-    private static GameObject Managers()
+    private static GameObject addManagers()
     {
-        GameObject managers = Obj("Managers");
+        GameObject managers = obj("Managers");
         managers.AddComponent<AudioSource>();
         managers.AddComponent<SoundManager>().audioclips = new[] { "click", "attack", "positive", "negative", "obtain" }.Select(c => new AudioClip { name = c }).ToArray();
         return managers;
     }
 
-    private static RewardManager Reward(GameObject managers)
+    private static RewardManager addReward(GameObject managers)
     {
         RewardManager reward = managers.AddComponent<RewardManager>();
-        reward.badgeSprites = Arts(badges, " badge");
+        reward.badgeSprites = arts(badges, " badge");
         return reward;
     }
 
     //the pop-up that PopUpManager shows; returns its confirmation part for the scene's yes buttons
-    private static GameObject PopUp(PopUpManager popUp, bool withReward)
+    private static GameObject addPopUp(PopUpManager popUp, bool withReward)
     {
-        GameObject panel = Obj("PopUp");
+        GameObject panel = obj("PopUp");
         if (withReward)
         {
-            Label("TitleText", panel);
-            Label("CoinText", panel, "+" + GlobalSettings.QUIZ_REWARD);
-            Picture("CoinImage", panel, "coin");
+            label("TitleText", panel);
+            label("CoinText", panel, "+" + GlobalSettings.QUIZ_REWARD);
+            picture("CoinImage", panel, "coin");
         }
-        Label("Notification", panel);
-        Btn("OKButton", panel, popUp.hidePopUp);
-        GameObject confirmation = Obj("Confirmation", panel);
-        Btn("NoButton", confirmation, popUp.hidePopUp);
+        label("Notification", panel);
+        addButton("OKButton", panel, popUp.hidePopUp);
+        GameObject confirmation = obj("Confirmation", panel);
+        addButton("NoButton", confirmation, popUp.hidePopUp);
         return confirmation;
     }
 
-    private static void BadgePopUp(RewardManager reward)
+    private static void addBadgePopUp(RewardManager reward)
     {
-        GameObject panel = Obj("BadgePopUp");
-        Picture("NewBadgeImage", panel);
-        Label("NewBadgeText", panel);
-        Btn("BadgeOKButton", panel, reward.closeBadgePopUp);
+        GameObject panel = obj("BadgePopUp");
+        picture("NewBadgeImage", panel);
+        label("NewBadgeText", panel);
+        addButton("BadgeOKButton", panel, reward.closeBadgePopUp);
     }
 
-    private static GameObject InventoryButton(string kind, bool withQuantity)
+    private static GameObject inventoryButton(string kind, bool withQuantity)
     {
-        GameObject button = Obj(kind + "Button", null, false);
+        GameObject button = obj(kind + "Button", null, false);
         button.AddComponent<Button>();
-        Picture(button);
+        picture(button);
         button.AddComponent<DetailViewer>();
-        Picture(kind + "Border", button, "border");
-        Picture(kind + "Selected", button, "selected border");
+        picture(kind + "Border", button, "border");
+        picture(kind + "Selected", button, "selected border");
         if (withQuantity)
-            Label("ItemQuantity", button);
+            label("ItemQuantity", button);
         return button;
     }
 
-    private static void Fighter<T>(string name, GameObject parent, params string[] controllers) where T : Character, new()
+    private static void addFighter<T>(string name, GameObject parent, params string[] controllers) where T : Character, new()
     {
-        GameObject fighter = Obj(name, parent);
+        GameObject fighter = obj(name, parent);
         fighter.AddComponent<Animator>();
         fighter.AddComponent<SpriteRenderer>();
         fighter.AddComponent<T>().controller = controllers.Select(c => new RuntimeAnimatorController { name = c }).ToArray();
     }
 
-    private static void Bar(string name, GameObject parent)
+    private static void addBar(string name, GameObject parent)
     {
-        GameObject bar = Obj(name, parent);
+        GameObject bar = obj(name, parent);
         HealthBar health = bar.AddComponent<HealthBar>();
         health.slider = bar.AddComponent<Slider>();
-        health.fill = Picture(name + "Fill", bar, "bar fill");
+        health.fill = picture(name + "Fill", bar, "bar fill");
         health.gradient = new Gradient { colorKeys = new[] { new Color(1, 0, 0), new Color(1, 1, 0), new Color(0, 1, 0) } };
     }
 
     //an object of the scene, or a prefab when inScene is false
-    private static GameObject Obj(string name, GameObject parent = null, bool inScene = true)
+    private static GameObject obj(string name, GameObject parent = null, bool inScene = true)
     {
         var gameObject = new GameObject(name);
         if (parent != null)
@@ -413,43 +413,43 @@ public static class Scenes
         return gameObject;
     }
 
-    private static Text Label(string name, GameObject parent, string text = "")
+    private static Text label(string name, GameObject parent, string text = "")
     {
-        Text label = Obj(name, parent).AddComponent<Text>();
+        Text label = obj(name, parent).AddComponent<Text>();
         label.text = text;
         return label;
     }
 
-    private static void Labels(GameObject parent, params string[] names)
+    private static void labels(GameObject parent, params string[] names)
     {
         foreach (string name in names)
         {
-            Label(name, parent);
+            label(name, parent);
         }
     }
 
-    private static void Fields(GameObject parent, params string[] names)
+    private static void fields(GameObject parent, params string[] names)
     {
         foreach (string name in names)
         {
-            Obj(name, parent).AddComponent<InputField>();
+            obj(name, parent).AddComponent<InputField>();
         }
     }
 
-    private static Image Picture(string name, GameObject parent, string sprite = null) => Picture(Obj(name, parent), sprite);
+    private static Image picture(string name, GameObject parent, string sprite = null) => picture(obj(name, parent), sprite);
 
-    private static Image Picture(GameObject gameObject, string sprite = null)
+    private static Image picture(GameObject gameObject, string sprite = null)
     {
         Image image = gameObject.AddComponent<Image>();
         image.sprite = sprite == null ? null : new Sprite { name = sprite };
         return image;
     }
 
-    private static Sprite[] Arts(string[] names, string suffix) => names.Select(n => new Sprite { name = n + suffix }).ToArray();
+    private static Sprite[] arts(string[] names, string suffix) => names.Select(n => new Sprite { name = n + suffix }).ToArray();
 
-    private static Button Btn(string name, GameObject parent, params UnityAction[] calls)
+    private static Button addButton(string name, GameObject parent, params UnityAction[] calls)
     {
-        Button button = Obj(name, parent).AddComponent<Button>();
+        Button button = obj(name, parent).AddComponent<Button>();
         foreach (UnityAction call in calls)
         {
             button.onClick.AddListener(call);
