@@ -219,11 +219,7 @@ namespace UnityEngine
         public Vector2 sizeDelta { get; set; }
     }
 
-    public class Behaviour : Component
-    {
-    }
-
-    public class MonoBehaviour : Behaviour
+    public class MonoBehaviour : Component
     {
         internal bool started;
 

@@ -56,6 +56,11 @@ public class Game
         "click LoadGameButton", "type NimField2 " + nim, "type PasswordField2 " + password, "click LoadButton",
     };
 
+    //the scene that loaded last
+    protected static string LastScene(string screen) => screen.Split('\n').Last(l => l.StartsWith("== ")).Trim().Trim('=', ' ');
+
+    protected static bool Clickable(string name) => GameObject.Find(name).GetComponent<Button>().interactable;
+
     protected static string Shown(string name) => GameObject.Find(name).GetComponent<Text>().text;
 
     protected static bool IsShown(string name)

@@ -14,6 +14,6 @@ public class LessonsTests : Game
         Texture2D page = GameObject.Find("LessonPanel").GetComponent<RawImage>().texture;
         Assert.Equal((83, 60), (page.width, page.height));
 
-        Assert.EndsWith("== Dashboard ==" + System.Environment.NewLine, Play(LoadGame().Concat(new[] { "click LessonsButton", "click BackButton" })));
+        Assert.Equal("Dashboard", LastScene(Play(LoadGame().Concat(new[] { "click LessonsButton", "click BackButton" }))));
     }
 }

@@ -36,7 +36,7 @@ public class ProgressTests : Game
         Assert.Equal(("Shopaholic", 0f), (Shown("BadgeTitle"), Colour("DetailImage").r));
         Play(LoadGame().Concat(new[] { "click ProgressButton", "click AchievementsButton", "click Achievement7", "click DetailsCloseButton", "click CloseButton" }));
         Assert.False(IsShown("BadgeDetails") || IsShown("AchievementPanel"));
-        Assert.EndsWith("== Dashboard ==" + System.Environment.NewLine, Play(LoadGame().Concat(new[] { "click ProgressButton", "click BackButton" })));
+        Assert.Equal("Dashboard", LastScene(Play(LoadGame().Concat(new[] { "click ProgressButton", "click BackButton" }))));
     }
 
     [Fact]

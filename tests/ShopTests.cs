@@ -15,8 +15,6 @@ public class ShopTests : Game
         return LoadGame().Append("click ShopButton");
     }
 
-    private static bool Clickable(string name) => GameObject.Find(name).GetComponent<Button>().interactable;
-
     [Fact]
     public void BrowseShowsPricesAndMarksWhatIsOwned()
     {

@@ -22,8 +22,6 @@ public class ToeflTests : Game
         }
     }
 
-    private static bool Clickable(string name) => GameObject.Find(name).GetComponent<Button>().interactable;
-
     private static float Health(string bar) => GameObject.Find(bar).GetComponent<Slider>().value;
 
     [Fact]
@@ -157,17 +155,17 @@ public class ToeflTests : Game
     public void RetryShowAnswersAndLeavingMidBattle()
     {
         Play(NewGame());
-        string screen = Play(Battle().Concat(AnswerAll(false)).Concat(new[] { "click ShowAnswersButton", "click Button2" }));
+        Play(Battle().Concat(AnswerAll(false)).Concat(new[] { "click ShowAnswersButton", "click Button2" }));
         Assert.False(GameObject.Find("ScorePanel") != null || Clickable("AButton"));
         Assert.Equal(1, ToeflManager.getInstance().QuestionNumber);
-        Assert.EndsWith("== Dashboard ==" + System.Environment.NewLine, Play(Battle().Concat(AnswerAll(false)).Concat(new[] { "click ShowAnswersButton", "click ExitButton" })));
+        Assert.Equal("Dashboard", LastScene(Play(Battle().Concat(AnswerAll(false)).Concat(new[] { "click ShowAnswersButton", "click ExitButton" }))));
 
-        Assert.EndsWith("== Toefl ==" + System.Environment.NewLine, Play(Battle().Concat(AnswerAll(false)).Append("click RetryButton")));
+        Assert.Equal("Toefl", LastScene(Play(Battle().Concat(AnswerAll(false)).Append("click RetryButton"))));
         Assert.True(IsShown("LevelsPanel"));
 
         Play(Battle().Concat(new[] { "click ExitButton", "click NoButton" }));
         Assert.Null(Saved(GlobalSettings.PLAYER_PROGRESS).ElementAtOrDefault(12));
-        Assert.EndsWith("== Dashboard ==" + System.Environment.NewLine, Play(Battle().Concat(new[] { "click ExitButton", "click YesCloseButton" })));
+        Assert.Equal("Dashboard", LastScene(Play(Battle().Concat(new[] { "click ExitButton", "click YesCloseButton" }))));
         Assert.Equal(12, Saved(GlobalSettings.PLAYER_PROGRESS).Length);
     }
 }
