@@ -36,7 +36,7 @@ public static class Scenes
         PopUpManager popUp = managers.AddComponent<PopUpManager>();
 
         GameObject main = obj("MainPanel");
-        label("Title", main, "TOEFL Battle");
+        label("Title", main, "English for the TOEFL test");
         addButton("NewGameButton", main, menu.newGame);
         addButton("LoadGameButton", main, menu.loadGame);
         addButton("CreditsButton", main, menu.showCredits);
@@ -64,7 +64,7 @@ public static class Scenes
         addButton("LoadBackButton", load, menu.backToMenu);
 
         GameObject credits = obj("CreditsPanel");
-        label("CreditsText", credits, "Made by the TOEFL Battle team");
+        label("CreditsText", credits, "Made by the game's team");
         addButton("CreditsBackButton", credits, menu.backToMenu);
 
         GameObject confirmation = addPopUp(popUp, false);

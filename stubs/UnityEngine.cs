@@ -498,11 +498,12 @@ namespace UnityEngine
 
     public class Animator : MonoBehaviour
     {
-        private readonly Dictionary<string, bool> parameters = new Dictionary<string, bool>();
-
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
-        public void SetBool(string name, bool value) => parameters[name] = value;
+        //the animation's states are drawn by the renderer, which is not rebuilt here
+        public void SetBool(string name, bool value)
+        {
+        }
     }
 
     public class SpriteRenderer : MonoBehaviour
