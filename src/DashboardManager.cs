@@ -102,7 +102,7 @@ public class DashboardManager : MonoBehaviour
 
         for (int i = 0; i < expCoin.Length; i++)
         {
-            if (expCoin[i].Contains(nim))
+            if (expCoin[i].Split(',')[0] == nim)
             {
                 currentExpCoin.AddRange(expCoin[i].Split(','));
             }
@@ -156,7 +156,7 @@ public class DashboardManager : MonoBehaviour
             profile = new List<string>();
 
             profile.AddRange(player[i].Split(','));
-            if (player[i].Contains(nim))
+            if (profile[0] == nim)
             {
                 index = i;
             }
@@ -215,7 +215,7 @@ public class DashboardManager : MonoBehaviour
 
         for (int i = 0; i < prepaidData.Length; i++)
         {
-            if (prepaidData[i].Contains(playerNim.GetComponent<Text>().text))
+            if (prepaidData[i].Split(',')[0] == playerNim.GetComponent<Text>().text)
             {
                 whoBought.AddRange(prepaidData[i].Split(','));
             }
@@ -301,7 +301,7 @@ public class DashboardManager : MonoBehaviour
             GameObject.Find("TitleText").GetComponent<Text>().text = "CAUTION!";
             PopUpManager.getInstance().showPopUp("Please don't leave any field blank!", false);
         }
-        else if (OldPasswordField.GetComponent<InputField>().text != profile[1])
+        else if (!SaveManager.checkPassword(OldPasswordField.GetComponent<InputField>().text, profile[1]))
         {
             GameObject.Find("TitleText").GetComponent<Text>().text = "CAUTION!";
             PopUpManager.getInstance().showPopUp("Old password incorrect!", false);
@@ -310,7 +310,7 @@ public class DashboardManager : MonoBehaviour
         {
             if (passwordField.GetComponent<InputField>().text.Length >= 8 && passwordField.GetComponent<InputField>().text == retypeField.GetComponent<InputField>().text)
             {
-                account[index] = playerNim.GetComponent<Text>().text + "," + passwordField.GetComponent<InputField>().text;
+                account[index] = playerNim.GetComponent<Text>().text + "," + SaveManager.hashPassword(passwordField.GetComponent<InputField>().text);
 
                 using (StreamWriter sw = new StreamWriter(GlobalSettings.SAVE_FILE, false))
                 {
@@ -366,7 +366,7 @@ public class DashboardManager : MonoBehaviour
 
         profile.AddRange(accounts[index].Split(','));
 
-        if (GameObject.Find("PasswordField").GetComponent<InputField>().text == profile[1])
+        if (SaveManager.checkPassword(GameObject.Find("PasswordField").GetComponent<InputField>().text, profile[1]))
         {
             for (int j = 0; j < files.Length; j++)
             {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class GlobalSettings
 {
-    //FILE DENGAN FORMAT <nim>,<password>
+    //FILE DENGAN FORMAT <nim>,<hash password>
     public const string SAVE_FILE = "7361766573/5361766544617461.txt";
 
     //FILE DENGAN FORMAT <nim>,<name>,<level>,<avatar>,<selected badges>

@@ -94,7 +94,7 @@ public class PopQuiz : MonoBehaviour
 
             for (int i = 0; i < progresses.Length; i++)
             {
-                if (progresses[i].Contains(GameObject.Find("PlayerNim").GetComponent<Text>().text))
+                if (progresses[i].Split(',')[0] == GameObject.Find("PlayerNim").GetComponent<Text>().text)
                 {
                     currentPlayerProgress.AddRange(progresses[i].Split(','));
                 }
@@ -114,7 +114,7 @@ public class PopQuiz : MonoBehaviour
             {
                 for (int i = 0; i < progresses.Length; i++)
                 {
-                    if (progresses[i].Contains(GameObject.Find("PlayerNim").GetComponent<Text>().text))
+                    if (progresses[i].Split(',')[0] == GameObject.Find("PlayerNim").GetComponent<Text>().text)
                     {
                         progresses[i] = "";
                         

@@ -91,7 +91,7 @@ public class PreTestManager : MonoBehaviour
 
         for (int i = 0; i < dataPlayer.Length; i++)
         {
-            if (dataPlayer[i].Contains(session[0]))
+            if (dataPlayer[i].Split(',')[0] == session[0])
             {
                 koleksiPlayer.AddRange(dataPlayer[i].Split(','));
             }

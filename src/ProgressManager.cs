@@ -66,7 +66,7 @@ public class ProgressManager : MonoBehaviour
         //pass the part of the file that belongs to the player to another list
         for (int i = 0; i < progress.Length; i++)
         {
-            if (progress[i].Contains(loginSession))
+            if (progress[i].Split(',')[0] == loginSession)
             {
                 playerProgress.AddRange(progress[i].Split(','));
                 playerBadges.AddRange(badges[i].Split(','));

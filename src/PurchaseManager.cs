@@ -30,7 +30,7 @@ public class PurchaseManager : MonoBehaviour
         loginSessionArr.AddRange(sessionArr[0].Split(','));
 
         for(int i = 0; i < playerArr.Length; i++){
-            if(playerArr[i].Contains(loginSessionArr[0])){
+            if(playerArr[i].Split(',')[0] == loginSessionArr[0]){
                 playerExpCoin.AddRange(playerArr[i].Split(','));
             }
         }
@@ -164,7 +164,7 @@ public class PurchaseManager : MonoBehaviour
             string[] playerAchArr = System.IO.File.ReadAllLines("7361766573/506c6179657250726f6772657373.txt");
             List<string> playerAch = new List<string>();
             for(int i = 0; i < playerAchArr.Length; i++){
-                if(playerAchArr[i].Contains(playerExpCoin[0])){
+                if(playerAchArr[i].Split(',')[0] == playerExpCoin[0]){
                     playerAch.AddRange(playerAchArr[i].Split(','));
                 }
             }
@@ -172,7 +172,7 @@ public class PurchaseManager : MonoBehaviour
             playerAch[1] = (int.Parse(playerAch[1]) + int.Parse(GameObject.Find("tempPrice").GetComponent<Text>().text)).ToString();
 
             for(int i = 0; i < playerArr.Length; i++){
-                if(playerArr[i].Contains(playerExpCoin[0])){
+                if(playerArr[i].Split(',')[0] == playerExpCoin[0]){
                     playerInvArr[i] = "";
                     playerArr[i] = playerExpCoin[0] + "," + playerExpCoin[1] +  "," + playerExpCoin[2];
                     for(int j = 0; j < ShopManager.getInstance().PlayerInventory.Count; j++){
@@ -202,7 +202,7 @@ public class PurchaseManager : MonoBehaviour
 
             using(System.IO.StreamWriter file = new System.IO.StreamWriter("7361766573/506c6179657250726f6772657373.txt", false)){
                 for(int i = 0; i < playerAchArr.Length; i++){
-                    if(playerAchArr[i].Contains(playerAch[0])){
+                    if(playerAchArr[i].Split(',')[0] == playerAch[0]){
                         playerAchArr[i] = "";
                         for(int j = 0; j < playerAch.Count; j++){
                             playerAchArr[i] += playerAch[j];

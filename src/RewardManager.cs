@@ -70,7 +70,7 @@ public class RewardManager : MonoBehaviour
         {
             if (isPlayerData == true)
             {
-                if (data[i].Contains(loginSession))
+                if (data[i].Split(',')[0] == loginSession)
                 {
                     contents.AddRange(data[i].Split(','));
                 }
@@ -359,7 +359,7 @@ public class RewardManager : MonoBehaviour
         {
             for(int i = 0; i < fileContent.Length; i++)
             {
-                if (fileContent[i].Contains(loginSession))
+                if (fileContent[i].Split(',')[0] == loginSession)
                 {
                     fileContent[i] = data;
                 }

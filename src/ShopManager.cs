@@ -77,7 +77,7 @@ public class ShopManager : MonoBehaviour
         sessionActiveArr.AddRange(sessionArr[0].Split(','));
 
         for(int i = 0; i < playerArr.Length; i++){
-            if(playerArr[i].Contains(sessionActiveArr[0])){
+            if(playerArr[i].Split(',')[0] == sessionActiveArr[0]){
                 playerInventory.AddRange(playerArr[i].Split(','));
             }
         }

@@ -142,13 +142,14 @@ public class ToeflManager : MonoBehaviour
     {
         string basePath = "file://C:/Users/audio/";
         string selectedMode = PreTestManager.getInstance().SelectedMode;
-        WWW url = new WWW(basePath + selectedMode + "/" + package + "-" + (questionNumber + 1) + ".wav");
+        int playedNumber = questionNumber;
+        WWW url = new WWW(basePath + selectedMode + "/" + package + "-" + (playedNumber + 1) + ".wav");
         
         yield return url;
 
         listeningQuestions.clip = url.GetAudioClip(false, true);
         listeningQuestions.Play();
-        isPlayed[questionNumber] = true;
+        isPlayed[playedNumber] = true;
     }
 
     public void showQuestionList()
@@ -381,7 +382,7 @@ public class ToeflManager : MonoBehaviour
         {
             for (int i = 0; i < progressFile.Length; i++)
             {
-                if (progressFile[i].Contains(data[0]))
+                if (progressFile[i].Split(',')[0] == data[0])
                 {
                     progressFile[i] += "," + PreTestManager.getInstance().SelectedMode + "," + score + "," + timeUsed;
                     RewardManager.getInstance().giveWarriorBadge(progressFile[i]);

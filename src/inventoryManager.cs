@@ -69,10 +69,10 @@ public class InventoryManager : MonoBehaviour
         items = new List<String>();
         loginSession = loginSessionData[0];
 
-        //this breaks down all line in playerInventory.txt savedata, & put them into one list as long as the player's id is there
+        //this breaks down all line in playerInventory.txt savedata, & put them into one list as long as it's the player's id line
         for (int i = 0; i < fileLine2.Length; i++)
         {
-            if (fileLine2[i].Contains(loginSession))
+            if (fileLine2[i].Split(',')[0] == loginSession)
             {
                 playerInventory.AddRange(fileLine2[i].Split(','));
             }
@@ -216,7 +216,7 @@ public class InventoryManager : MonoBehaviour
                             //find login's id to replace the line
                             for (int i3 = 0; i3 < fileInventory.Length; i3++)
                             {
-                                if (fileInventory[i3].Contains(loginSession))
+                                if (fileInventory[i3].Split(',')[0] == loginSession)
                                 {
                                     fileInventory[i3] = loginSession;
 

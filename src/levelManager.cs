@@ -49,10 +49,10 @@ public class LevelManager : MonoBehaviour
         sessionData.AddRange(fileSession[0].Split(','));
 
         //read playerEXPcoin and playerData
-        //only append the line if the nim is available
+        //only append the line if it's the nim's line
         for (int i = 0; i < fileExp.Length; i++)
         {
-            if (fileExp[i].Contains(sessionData[0]))
+            if (fileExp[i].Split(',')[0] == sessionData[0])
             {
                 expData.AddRange(fileExp[i].Split(','));
             }
@@ -60,7 +60,7 @@ public class LevelManager : MonoBehaviour
 
         for (int i = 0; i < filePlayerData.Length; i++)
         {
-            if (filePlayerData[i].Contains(sessionData[0]))
+            if (filePlayerData[i].Split(',')[0] == sessionData[0])
             {
                 playerData.AddRange(filePlayerData[i].Split(','));
             }
@@ -85,7 +85,7 @@ public class LevelManager : MonoBehaviour
         //if exp is enough, level up & decrease the exp
         if (exp >= level[playerLevel-1])
         {
-            while (exp >= level[playerLevel-1])
+            while (playerLevel < 100 && exp >= level[playerLevel-1])
             {
                 //subtract exp by current level's exp
                 exp -= level[playerLevel-1];
@@ -107,7 +107,7 @@ public class LevelManager : MonoBehaviour
                 for (int i2 = 0; i2 < fileLine.Length; i2++)
                 {
                     //find the line that matches the player's nim & modify it with the new data (mostly level up)
-                    if (fileLine[i2].Contains(loginSession))
+                    if (fileLine[i2].Split(',')[0] == loginSession)
                     {
                         fileLine[i2] = playerData[0] + "," + playerData[1] + "," + playerLevel + "," + playerData[3] + "," + playerData[4];
                     }

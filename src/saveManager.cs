@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.IO;
 using System;
+using System.Security.Cryptography;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -102,7 +103,7 @@ public class SaveManager : MonoBehaviour
         }
 
         //if condition is fullfilled, go to pick character panel
-        if (nim.Length == 9 && password.Length >= 8 && password == repeat && name.Length > 0 
+        if (nim.Length == 9 && int.TryParse(nim, out test) && password.Length >= 8 && password == repeat && name.Length > 0 
             && searchNim(nim, @"7361766573/5361766544617461.txt") == -1 
             && !name.Contains(nim) && !password.Contains(nim) 
             && !name.Contains(",") && !password.Contains(",") && !nim.Contains(","))
@@ -201,7 +202,7 @@ public class SaveManager : MonoBehaviour
             writeFile(@"7361766573/506c617965724261646765.txt", initBadges);
             writeFile(@"7361766573/506c61796572457870436f696e.txt", "0,0");
             writeFile(@"7361766573/506c61796572496e76656e746f7279.txt", initInventory);
-            writeFile(@"7361766573/5361766544617461.txt", password);
+            writeFile(@"7361766573/5361766544617461.txt", hashPassword(password));
             writeFile(@"7361766573/506c6179657250726f6772657373.txt", "0,0");
 
             //set login session
@@ -226,6 +227,25 @@ public class SaveManager : MonoBehaviour
         }
     }
 
+    //the save file keeps a salted hash of the password, never the password itself: pbkdf2$<salt>$<hash> (no commas)
+    public static String hashPassword(String password)
+    {
+        byte[] salt = RandomNumberGenerator.GetBytes(16);
+        return "pbkdf2$" + Convert.ToBase64String(salt) + "$" + Convert.ToBase64String(Rfc2898DeriveBytes.Pbkdf2(password, salt, 100000, HashAlgorithmName.SHA256, 32));
+    }
+
+    //checks a typed password against the saved one; a save made before passwords were hashed still holds it plainly
+    public static bool checkPassword(String password, String saved)
+    {
+        String[] parts = saved.Split('$');
+        if (parts.Length != 3 || parts[0] != "pbkdf2")
+        {
+            return password == saved;
+        }
+        byte[] hash = Rfc2898DeriveBytes.Pbkdf2(password, Convert.FromBase64String(parts[1]), 100000, HashAlgorithmName.SHA256, 32);
+        return CryptographicOperations.FixedTimeEquals(hash, Convert.FromBase64String(parts[2]));
+    }
+
     //search nim
     //input: nim string & filepath
     //process: searches everything in filepath, & breaks everything into line, then compare it with the nim
@@ -244,8 +264,8 @@ public class SaveManager : MonoBehaviour
             nimList.AddRange(fileNim[i].Split(','));
         }
 
-        //compare, & retrun index
-        for (int i = 0; i < nimList.Count; i++)
+        //compare, & retrun index (every line is <nim>,<password hash>, so only every other field is a nim)
+        for (int i = 0; i < nimList.Count; i += 2)
         {
             if (nim == nimList[i])
             {
@@ -282,7 +302,7 @@ public class SaveManager : MonoBehaviour
             }
 
             //compare same nim only
-            if (password == nimList[searchNim(nim, @"7361766573/5361766544617461.txt") + 1])
+            if (checkPassword(password, nimList[searchNim(nim, @"7361766573/5361766544617461.txt") + 1]))
             {
                 //set login session, so we know which save is the logged on player
                 setLoginSession(nim);

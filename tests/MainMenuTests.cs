@@ -10,7 +10,8 @@ public class MainMenuTests : Game
         string screen = Play(NewGame().Append("look"));
 
         Assert.Contains("== Dashboard ==", screen);
-        Assert.Equal(new[] { "123456789", "secret123" }, Saved(GlobalSettings.SAVE_FILE));
+        Assert.Equal("123456789", Saved(GlobalSettings.SAVE_FILE)[0]);
+        Assert.DoesNotContain("secret123", File.ReadAllText(Path.Combine(folder, GlobalSettings.SAVE_FILE)));
         Assert.Equal(new[] { "123456789", "Budi", "1", "0", "-1" }, Saved(GlobalSettings.PLAYER_DATA));
         Assert.Equal(13, Saved(GlobalSettings.PLAYER_BADGE).Length);
         Assert.Equal(new[] { "123456789", "1", "0", "0", "0", "0", "0", "0", "0" }, Saved(GlobalSettings.PLAYER_INVENTORY));
@@ -24,6 +25,7 @@ public class MainMenuTests : Game
     [InlineData("123456789", "Budi123456789", "secret123", "secret123", "Your name and password should not contain your NIM!")]
     [InlineData("123456789", "Budi", "secret123", "secret124", "Password does not match")]
     [InlineData("12345", "Budi", "secret123", "secret123", "NIM is invalid!\nA NIM is your student ID number (9 characters long, numeric)")]
+    [InlineData("abcdefghi", "Budi", "secret123", "secret123", "NIM is invalid!\nA NIM is your student ID number (9 characters long, numeric)")]
     [InlineData("123456789", "Budi", "short", "short", "Your password is too weak!\nA password's minimum length is 8 characters long")]
     [InlineData("123456789", "", "secret123", "secret123", "Please don't leave any textfield empty!")]
     public void NewGameRefusesBadInput(string nim, string name, string password, string repeat, string notice)
@@ -62,6 +64,10 @@ public class MainMenuTests : Game
         string screen = Play(LoadGame());
         Assert.Contains("== Dashboard ==", screen);
         Assert.StartsWith("123456789,0,0", File.ReadAllText(Path.Combine(folder, GlobalSettings.LOGIN_SESSION)));
+
+        //a save made before passwords were hashed
+        Save(GlobalSettings.SAVE_FILE, "123456789", "123456789,secret123");
+        Assert.Equal("Dashboard", LastScene(Play(LoadGame())));
     }
 
     [Fact]

@@ -85,6 +85,7 @@ public class ToeflTests : Game
     public void APerfectFastBattleWinsLevelsUpAndEarnsItsBadges()
     {
         Play(NewGame());
+        Play(NewGame(nim: "111111111", name: "Fan of 123456789"));
         Play(Battle().Concat(Right()).Concat(new[] { "click SubmitButton", "click NoButton" }));
         Assert.False(IsShown("ScorePanel"));
         Play(Battle().Concat(Right()).Concat(new[] { "click SubmitButton", "click YesSubmitButton" }));
@@ -97,6 +98,7 @@ public class ToeflTests : Game
         Assert.True(IsShown("WinImage") && !IsShown("LoseImage") && IsShown("LevelPopUp"));
         Assert.Equal("Congrats!\nYou leveled up to Lv.2", Shown("LevelUpText"));
         Assert.Equal(new[] { "123456789", "Budi", "2", "0", "-1" }, Saved(GlobalSettings.PLAYER_DATA));
+        Assert.Equal(new[] { "111111111", "Fan of 123456789", "1", "0", "-1" }, Saved(GlobalSettings.PLAYER_DATA, "111111111"));
         Assert.Equal(new[] { "123456789", (1 + count + 30 - 30).ToString(), (2 + 2 * count + 50).ToString() }, Saved(GlobalSettings.PLAYER_EXP_COIN));
         Assert.Equal(new[] { "1", "1" }, Saved(GlobalSettings.PLAYER_BADGE).Skip(1).Take(2));
         Assert.Equal(new[] { "Warm Up", "100", "60" }, Saved(GlobalSettings.PLAYER_PROGRESS).Skip(6));
