@@ -61,7 +61,7 @@ public class PopQuiz : MonoBehaviour
         //MENCARI JAWABAN BENAR SEBERAPAPUN POSISI DALAM POPQUIZ.TXT
         for (int i = 1; i <= 4; i++)
         {
-            if (questions[textIndex + i].Contains(" benar"))
+            if (questions[textIndex + i].Contains(GlobalSettings.ANSWER_KEYWORD))
             {
                 answerKey = questions[textIndex + i].Substring(0, questions[textIndex + i].LastIndexOf(" "));
                 questions[textIndex + i] = answerKey;

@@ -223,7 +223,7 @@ public class ProgressManager : MonoBehaviour
             detailRT.sizeDelta = new Vector2(detailRT.sizeDelta.x, 66.5f * (playerProgress.Count - 2) / 3);
             maxScore = 0;
             minScore = 100;
-            minTime = 900;
+            minTime = GlobalSettings.TIME_LIMIT;
             maxTime = 0;
             for (int i = 3; i < playerProgress.Count; i++)
             {

@@ -50,7 +50,7 @@ public class ToeflManager : MonoBehaviour
         {
             instance = this;
 
-            for (int i = 1; i <= 24; i++)
+            for (int i = 1; i <= GlobalSettings.NUMBER_LIMIT; i++)
             {
                 GameObject.Find("Button" + i).transform.localScale = new Vector3(0, 0, 0);
             }
@@ -90,7 +90,7 @@ public class ToeflManager : MonoBehaviour
         
         for (int i = 0; i < lines.Length; i+=5)
         {
-            if (lines[i].Contains(" suara"))
+            if (lines[i].Contains(GlobalSettings.AUDIO_KEYWORD))
             {
                 lines[i] = lines[i].Substring(0, lines[i].LastIndexOf(" "));
                 listeningNumber++;
@@ -109,7 +109,7 @@ public class ToeflManager : MonoBehaviour
 
         numOfQuestionIndex = questions.Count - 1;
 
-        Timer.getInstance().TimeRemaining = 900;
+        Timer.getInstance().TimeRemaining = GlobalSettings.TIME_LIMIT;
 
         GameObject.Find("EnemyHP").GetComponent<HealthBar>().SetMaxHealth(questions.Count);
         GameObject.Find("PlayerHP").GetComponent<HealthBar>().SetMaxHealth(questions.Count);
@@ -166,7 +166,7 @@ public class ToeflManager : MonoBehaviour
     {
         for (int i = 0; i < answers.Count; i++)
         {
-            if (answers[i].Contains(" benar"))
+            if (answers[i].Contains(GlobalSettings.ANSWER_KEYWORD))
             {
                 answers[i] = answers[i].Substring(0, answers[i].LastIndexOf(" "));
                 keys.Add(answers[i]);
@@ -301,8 +301,8 @@ public class ToeflManager : MonoBehaviour
         if (answeredQuestions[questionNumber] == keys[questionNumber])
         {
             score += 100f / (numOfQuestionIndex + 1f);
-            RewardManager.getInstance().Coin += 2;
-            RewardManager.getInstance().Exp += 1;
+            RewardManager.getInstance().Coin += GlobalSettings.ANSWER_COIN;
+            RewardManager.getInstance().Exp += GlobalSettings.ANSWER_EXP;
             GameObject.Find("Button" + (questionNumber + 1)).GetComponent<Image>().color = new Color(0, 1, 0, 0.75f);
             Player.getInstance().attack();
             Enemy.getInstance().attacked();
@@ -342,8 +342,8 @@ public class ToeflManager : MonoBehaviour
 
         if (score >= 70)
         {
-            RewardManager.getInstance().Coin += 50;
-            RewardManager.getInstance().Exp += 30;
+            RewardManager.getInstance().Coin += GlobalSettings.TOEFL_COIN;
+            RewardManager.getInstance().Exp += GlobalSettings.TOEFL_EXP;
             GameObject.Find("WinImage").transform.localScale = new Vector3(1, 1, 1);
             GameObject.Find("LoseImage").transform.localScale = new Vector3(0, 0, 0);
 
@@ -365,9 +365,9 @@ public class ToeflManager : MonoBehaviour
         expText.GetComponent<Text>().text = "+" + RewardManager.getInstance().Exp;
         
         RewardManager.getInstance().saveExpCoin(RewardManager.getInstance().Exp, RewardManager.getInstance().Coin);
-        RewardManager.getInstance().giveFastBadge(Mathf.FloorToInt(score), Mathf.FloorToInt(900 - Timer.getInstance().TimeRemaining));
+        RewardManager.getInstance().giveFastBadge(Mathf.FloorToInt(score), Mathf.FloorToInt(GlobalSettings.TIME_LIMIT - Timer.getInstance().TimeRemaining));
         RewardManager.getInstance().givePerfectBadge(Mathf.FloorToInt(score));
-        recordProgress(Mathf.FloorToInt(score), Mathf.FloorToInt(900 - Timer.getInstance().TimeRemaining));
+        recordProgress(Mathf.FloorToInt(score), Mathf.FloorToInt(GlobalSettings.TIME_LIMIT - Timer.getInstance().TimeRemaining));
     }
 
     private void recordProgress(int score, int timeUsed)
