@@ -24,11 +24,11 @@ public class BadgeViewer : MonoBehaviour
 
         //get all badges, number of badges and the login session and store in arrays
         string[] badges = File.ReadAllLines("C:/loads/features/Badges.txt");
-        string[] playerB = File.ReadAllLines("7361766573/4c6f67696e53657373696f6e.txt");
+        string[] loginSessions = File.ReadAllLines("7361766573/4c6f67696e53657373696f6e.txt");
 
 
 
-        loginSession.AddRange(playerB[0].Split(','));
+        loginSession.AddRange(loginSessions[0].Split(','));
 
         numOfBadges = badges.Length;
         for(int i = 0; i < badges.Length; i++)
@@ -55,7 +55,6 @@ public class BadgeViewer : MonoBehaviour
         Text badgeTitle = GameObject.Find("BadgeTitle").GetComponent<Text>();
         Text badgeDescription = GameObject.Find("DetailsText").GetComponent<Text>();
         Image badgePicture = GameObject.Find("DetailImage").GetComponent<Image>();
-        Texture2D texture = new Texture2D(2, 2);
         
         for (int i = 0; i < numOfBadges; i++)
         {

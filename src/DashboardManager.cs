@@ -232,13 +232,13 @@ public class DashboardManager : MonoBehaviour
             {
                 if (currentItem[j] != "0")
                 {
-                    GameObject objectgImage = Instantiate(button);
+                    GameObject objectImage = Instantiate(button);
 
-                    objectgImage.transform.parent = GameObject.Find(objectName + "Content").transform;
+                    objectImage.transform.parent = GameObject.Find(objectName + "Content").transform;
 
                     //copypaste gambar repeatable
-                    objectgImage.name = objectName + j;
-                    objectgImage.GetComponent<Image>().sprite = images[j];
+                    objectImage.name = objectName + j;
+                    objectImage.GetComponent<Image>().sprite = images[j];
 
                     if (column % 3 == 0)
                     {
@@ -250,8 +250,8 @@ public class DashboardManager : MonoBehaviour
                         column = 0;
                     }
 
-                    objectgImage.transform.position = new Vector2(position.position.x + column * 125, position.position.y);
-                    objectgImage.transform.localScale = new Vector3(0.66f, 0.66f, 0.66f);
+                    objectImage.transform.position = new Vector2(position.position.x + column * 125, position.position.y);
+                    objectImage.transform.localScale = new Vector3(0.66f, 0.66f, 0.66f);
 
 
 
@@ -290,7 +290,7 @@ public class DashboardManager : MonoBehaviour
 
         profile.AddRange(account[index].Split(','));
 
-        GameObject OldPasswordField = GameObject.Find("OldPasswordField");
+        GameObject oldPasswordField = GameObject.Find("OldPasswordField");
         GameObject passwordField = GameObject.Find("NewPasswordField");
         GameObject retypeField = GameObject.Find("RepeatField");
 
@@ -301,7 +301,7 @@ public class DashboardManager : MonoBehaviour
             GameObject.Find("TitleText").GetComponent<Text>().text = "CAUTION!";
             PopUpManager.getInstance().showPopUp("Please don't leave any field blank!", false);
         }
-        else if (!SaveManager.checkPassword(OldPasswordField.GetComponent<InputField>().text, profile[1]))
+        else if (!SaveManager.checkPassword(oldPasswordField.GetComponent<InputField>().text, profile[1]))
         {
             GameObject.Find("TitleText").GetComponent<Text>().text = "CAUTION!";
             PopUpManager.getInstance().showPopUp("Old password incorrect!", false);

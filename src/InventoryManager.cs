@@ -54,14 +54,14 @@ public class InventoryManager : MonoBehaviour
         useButton.transform.localScale = new Vector3(0,0,0);
 
 
-        String[] fileLine = File.ReadAllLines(@"7361766573/4c6f67696e53657373696f6e.txt");
-        String[] fileLine2 = File.ReadAllLines(@"7361766573/506c61796572496e76656e746f7279.txt");
+        String[] fileSession = File.ReadAllLines(@"7361766573/4c6f67696e53657373696f6e.txt");
+        String[] fileInventory = File.ReadAllLines(@"7361766573/506c61796572496e76656e746f7279.txt");
         String[] fileShop = File.ReadAllLines(@"C:/loads/features/Shop.txt");
 
 
         //these several lines of code read login session's info
         List<String> loginSessionData = new List<String>();
-        loginSessionData.AddRange(fileLine[0].Split(','));
+        loginSessionData.AddRange(fileSession[0].Split(','));
 
         //preparations...
         playerInventory = new List<String>();
@@ -70,11 +70,11 @@ public class InventoryManager : MonoBehaviour
         loginSession = loginSessionData[0];
 
         //this breaks down all line in playerInventory.txt savedata, & put them into one list as long as it's the player's id line
-        for (int i = 0; i < fileLine2.Length; i++)
+        for (int i = 0; i < fileInventory.Length; i++)
         {
-            if (fileLine2[i].Split(',')[0] == loginSession)
+            if (fileInventory[i].Split(',')[0] == loginSession)
             {
-                playerInventory.AddRange(fileLine2[i].Split(','));
+                playerInventory.AddRange(fileInventory[i].Split(','));
             }
         }
 
@@ -192,10 +192,10 @@ public class InventoryManager : MonoBehaviour
         String[] fileInventory = File.ReadAllLines(@"7361766573/506c61796572496e76656e746f7279.txt");
 
         //read login session data
-        String[] fileLine = File.ReadAllLines(@"7361766573/4c6f67696e53657373696f6e.txt");
+        String[] fileSession = File.ReadAllLines(@"7361766573/4c6f67696e53657373696f6e.txt");
 
         List<String> loginSessionData = new List<String>();
-        loginSessionData.AddRange(fileLine[0].Split(','));
+        loginSessionData.AddRange(fileSession[0].Split(','));
 
         //find which item is selected
         for (int i = 0; i < items.Count; i++)

@@ -104,16 +104,16 @@ public class LevelManager : MonoBehaviour
             //rewrite player's data
             using (StreamWriter sw = new StreamWriter(@"7361766573/506c6179657244617461.txt", false))
             {
-                for (int i2 = 0; i2 < fileLine.Length; i2++)
+                for (int i = 0; i < fileLine.Length; i++)
                 {
                     //find the line that matches the player's nim & modify it with the new data (mostly level up)
-                    if (fileLine[i2].Split(',')[0] == loginSession)
+                    if (fileLine[i].Split(',')[0] == loginSession)
                     {
-                        fileLine[i2] = playerData[0] + "," + playerData[1] + "," + playerLevel + "," + playerData[3] + "," + playerData[4];
+                        fileLine[i] = playerData[0] + "," + playerData[1] + "," + playerLevel + "," + playerData[3] + "," + playerData[4];
                     }
 
                     //write the whole file back (so the finisher & node set is still stored :D)
-                    sw.WriteLine(fileLine[i2]);
+                    sw.WriteLine(fileLine[i]);
                 }
             }
 

@@ -28,9 +28,9 @@ public class PopQuiz : MonoBehaviour
         GameObject.Find("CoinText").transform.localScale = new Vector3(0, 0, 0);
         GameObject.Find("CoinImage").transform.localScale = new Vector3(0, 0, 0);
 
-        Vector3 ativeScalePositive = new Vector3(1, 1, 1);
+        Vector3 activeScale = new Vector3(1, 1, 1);
 
-        if (GameObject.Find("PopQuizPanel").transform.localScale == ativeScalePositive)
+        if (GameObject.Find("PopQuizPanel").transform.localScale == activeScale)
         {
             instance = this;
 

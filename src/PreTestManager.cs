@@ -124,7 +124,6 @@ public class PreTestManager : MonoBehaviour
 
     public int countFiles(DirectoryInfo directory)
     {
-        var fileCount = directory.GetFiles("*.txt").Length;
-        return fileCount;
+        return directory.GetFiles("*.txt").Length;
     }
 }

@@ -124,34 +124,34 @@ public class PurchaseManager : MonoBehaviour
         if(int.Parse(GameObject.Find("tempPrice").GetComponent<Text>().text) <= int.Parse(playerExpCoin[2])){
             string[] playerArr = System.IO.File.ReadAllLines("7361766573/506c61796572457870436f696e.txt");
             string[] playerInvArr = System.IO.File.ReadAllLines("7361766573/506c61796572496e76656e746f7279.txt");
-            int temp = -1;
+            int boughtSlot = -1;
 
-            if(GameObject.Find("AvatarSaleButton" + 1) != null){
+            if(GameObject.Find("AvatarSaleButton1") != null){
                 for(int i = 1; i <= ShopManager.getInstance().NumOfAvatars; i++){
                     if(GameObject.Find("AvatarSaleButton" + i).GetComponent<PurchaseManager>().isSelected){
                         ShopManager.getInstance().PlayerInventory[i] = "1";
-                        temp = i;
+                        boughtSlot = i;
                     }
                 }
             }else{
                 for(int i = 1; i <= ShopManager.getInstance().NumOfItems; i++){
                     if(GameObject.Find("ItemSaleButton" + i).GetComponent<PurchaseManager>().isSelected){
                         var amount = int.Parse(amountText.text);
-                        var idx = int.Parse(ShopManager.getInstance().PlayerInventory[i + ShopManager.getInstance().NumOfAvatars]);
+                        var owned = int.Parse(ShopManager.getInstance().PlayerInventory[i + ShopManager.getInstance().NumOfAvatars]);
 
-                        if(idx + amount > 99){
+                        if(owned + amount > 99){
                             shopDialogue.text = "Sorry ta' say, but ya' can't own more than 99 pieces of the same item...";
                             GameObject.Find("Managers").GetComponent<SoundManager>().playNegativeSound();
                             GameObject.Find("angry").transform.localScale = new Vector3(1, 1, 1);
                             return;
                         }
 
-                        ShopManager.getInstance().PlayerInventory[i + ShopManager.getInstance().NumOfAvatars] = (idx + amount).ToString();
-                        temp = i + ShopManager.getInstance().NumOfAvatars;
+                        ShopManager.getInstance().PlayerInventory[i + ShopManager.getInstance().NumOfAvatars] = (owned + amount).ToString();
+                        boughtSlot = i + ShopManager.getInstance().NumOfAvatars;
 
                         for(int j = 0; j < ShopManager.getInstance().PlayerInventory.Count; j++){
-                            if(j == temp){
-                                ShopManager.getInstance().PlayerInventory[j] = (idx + amount).ToString();
+                            if(j == boughtSlot){
+                                ShopManager.getInstance().PlayerInventory[j] = (owned + amount).ToString();
                             }
                         }
                     }

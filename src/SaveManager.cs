@@ -280,8 +280,8 @@ public class SaveManager : MonoBehaviour
     public void loadSave()
     {
         List<String> nimList = new List<String>();
-        nimText = GameObject.Find("NimField" + 2);
-        passwordText = GameObject.Find("PasswordField" + 2);
+        nimText = GameObject.Find("NimField2");
+        passwordText = GameObject.Find("PasswordField2");
 
         nim = nimText.GetComponent<InputField>().text;
         password = passwordText.GetComponent<InputField>().text;

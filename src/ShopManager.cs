@@ -146,8 +146,6 @@ public class ShopManager : MonoBehaviour
             Text nameText = GameObject.Find("NameText").GetComponent<Text>();
             Image saleImage = GameObject.Find("SaleImage").GetComponent<Image>();
 
-            Texture2D _texture = new Texture2D(2, 2);
-
             if(isAvatar){
                 button.name = "AvatarSaleButton" + i;
                 priceText.name = "AvatarPriceText" + i;
